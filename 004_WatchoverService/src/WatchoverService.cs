@@ -5,6 +5,7 @@ using System.Linq;
 using System.Security.Principal;
 using System.ServiceProcess;
 using Watchover_Core;
+using SettingsService = Watchover_Core.SettingsService;
 
 namespace Watchover_Service
 {

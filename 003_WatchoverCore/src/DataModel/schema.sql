@@ -1,0 +1,3 @@
+CREATE TABLE IF NOT EXISTS applications (id INTEGER PRIMARY KEY, name TEXT, onsecs INTEGER, activesecs INTEGER);
+CREATE TABLE IF NOT EXISTS screenshots (id INTEGER PRIMARY KEY, date INTEGER, day INTEGER, width INTEGER, height INTEGER, filename TEXT);
+CREATE TABLE IF NOT EXISTS statuses (id INTEGER PRIMARY KEY, from_date INTEGER, to_date INTEGER, status INTEGER);
