@@ -16,7 +16,6 @@ using System.Windows.Threading;
 using Hobbyist_Core;
 using Hobbyist_Core.MessageBoxMetro;
 using MahApps.Metro.Controls;
-using NBug.Core.Reporting.Info;
 using Application = System.Windows.Application;
 using ComboBox = System.Windows.Controls.ComboBox;
 using ContextMenu = System.Windows.Forms.ContextMenu;
