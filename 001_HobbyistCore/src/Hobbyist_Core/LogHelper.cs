@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 
 namespace Hobbyist_Core
@@ -20,7 +21,7 @@ namespace Hobbyist_Core
             lock (_lock)
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(LogFileName));
-                File.AppendAllText(LogFileName, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + message + Environment.NewLine);
+                File.AppendAllText(LogFileName, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + " " + message + Environment.NewLine);
             }
         }
     }
