@@ -134,7 +134,7 @@ namespace Watchover_Core
                         result = new Info { mindate = (int)(Database.MinDate() ?? 0), minversion = ProtocolVersion, maxversion = ProtocolVersion };
                         break;
                     case CommandVerb.Computer:
-                        result = new ComputerResult { computer = Computer(from, to) };
+                        result = new ComputerResult { computer = Computer(Database.Statuses(from, to)) };
                         break;
                     case CommandVerb.Applications:
                         result = new { application = Applications() };
@@ -143,10 +143,11 @@ namespace Watchover_Core
                         result = new ScreenshotsResult { screenshot = Screenshots(from, to) };
                         break;
                     case CommandVerb.History:
-                        result = new HistoryResult { history = History(from, to) };
+                        result = new HistoryResult { history = History(Database.Statuses(from, to)) };
                         break;
                     case CommandVerb.Overview:
-                        result = new OverviewResult { computer = Computer(from, to), application = Applications(), screenshot = Screenshots(from, to), history = History(from, to) };
+                        var statuses = Database.Statuses(from, to);
+                        result = new OverviewResult { computer = Computer(statuses), application = Applications(), screenshot = Screenshots(from, to), history = History(statuses) };
                         break;
                     case CommandVerb.Screenshot:
                         SendScreenshot(response, Number(request.QueryString["id"]));
@@ -184,12 +185,12 @@ namespace Watchover_Core
         private static void SendScreenshot(HttpListenerResponse response, long? id)
         {
             var screenshot = id == null ? null : Database.Screenshot(id.Value);
-            if (screenshot == null || !File.Exists(ScreenshotFile(screenshot)))
+            var file = screenshot == null ? null : ScreenshotFile(screenshot);
+            if (file == null || !File.Exists(file))
             {
                 response.StatusCode = 404;
                 return;
             }
-            var file = ScreenshotFile(screenshot);
             Send(response, file.EndsWith(".png", StringComparison.OrdinalIgnoreCase) ? "image/png" : "image/jpeg", File.ReadAllBytes(file));
         }
 
@@ -202,9 +203,8 @@ namespace Watchover_Core
             return list.Count == 0 ? (int?)null : (int)list.Sum(span => (span.to_date - span.from_date) ?? 0);
         }
 
-        private static ComputerResultInternal Computer(long? from, long? to)
+        private static ComputerResultInternal Computer(List<statuses> statuses)
         {
-            var statuses = Database.Statuses(from, to);
             Func<State, int?> seconds = state => Seconds(statuses.Where(span => span.status == (long)state));
             return new ComputerResultInternal
             {
@@ -247,9 +247,9 @@ namespace Watchover_Core
         /// <summary>
         /// Each local day with statuses, and its seconds in HS_StatusOn.
         /// </summary>
-        private static Dictionary<string, string> History(long? from, long? to)
+        private static Dictionary<string, string> History(List<statuses> statuses)
         {
-            return Database.Statuses(from, to).Where(span => span.from_date != null)
+            return statuses.Where(span => span.from_date != null)
                 .GroupBy(span => DateTimeOffset.FromUnixTimeSeconds(span.from_date.Value).LocalDateTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture))
                 .ToDictionary(day => day.Key, day => (Seconds(day.Where(span => span.status == (long)State.HS_StatusOn)) ?? 0).ToString(CultureInfo.InvariantCulture));
         }
