@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows;
 using Hobbyist_Core;
 using Watchover_Core;
+using Watchover_Core.SettingsService;
 
 namespace Watchover_Configuration
 {
@@ -33,7 +34,7 @@ namespace Watchover_Configuration
                 : StartupAction.Startup;
             if (action == StartupAction.RestartService)
             {
-                ServiceHelper.RestartService("Watchover Service");
+                ServiceHelper.RestartService(ApplicationSettings.ServiceName);
             }
             _window = new MainWindow();
             if (action == StartupAction.Preauth)

@@ -25,7 +25,7 @@ namespace Watchover_Configuration
                 return;
             }
             ApplicationSettings.Instance.NetworkPort = port;
-            ServiceHelper.RestartService("Watchover Service");
+            ServiceHelper.RestartService(ApplicationSettings.ServiceName);
             Close();
         }
     }

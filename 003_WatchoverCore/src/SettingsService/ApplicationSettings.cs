@@ -15,7 +15,7 @@ namespace Watchover_Core.SettingsService
     public class ApplicationSettings
     {
         public const int DefaultNetworkPort = 54330;
-        private const string ServiceName = "Watchover Service";
+        public const string ServiceName = "Watchover Service";
         private static readonly Lazy<ApplicationSettings> _instance = new Lazy<ApplicationSettings>(() => new ApplicationSettings(PathHelper.SettingsPath));
         private readonly string _path;
         private readonly Stored _stored;
