@@ -151,7 +151,11 @@ namespace Hobbyist_Core
                 }
                 else if (action == ServiceAction.Restart)
                 {
-                    service.Stop();
+                    // Stop throws on a stopped service, which would skip the start.
+                    if (service.Status != ServiceControllerStatus.Stopped)
+                    {
+                        service.Stop();
+                    }
                     // Start throws while the service is still stop-pending, so the code waits for
                     // Stopped first. This wait has no timeout.
                     service.WaitForStatus(ServiceControllerStatus.Stopped);
@@ -229,9 +233,9 @@ namespace Hobbyist_Core
             {
                 // A disabled service cannot be started, so its mode is switched to Automatic
                 // first. Failures here are ignored and the start is attempted anyway.
-                if (getState(serviceName) == StartupState.Disabled)
+                if (getState(service.ServiceName) == StartupState.Disabled)
                 {
-                    using (var svc = new ManagementObject(new ManagementPath(string.Format("Win32_Service.Name='{0}'", EscapeWqlValue(serviceName)))))
+                    using (var svc = new ManagementObject(new ManagementPath(string.Format("Win32_Service.Name='{0}'", EscapeWqlValue(service.ServiceName)))))
                     {
                         int ret = (int)svc.InvokeMethod("ChangeStartMode", new object[] { "Automatic" });
                     }
