@@ -2,6 +2,7 @@ using System.IO;
 using System.Net;
 using System.Web;
 using System.Collections;
+using System.Text;
 
 namespace Hobbyist_Core
 {
@@ -34,7 +35,7 @@ namespace Hobbyist_Core
             // The content type and length must be set before GetRequestStream opens the body.
             _theRequest.ContentType = "application/x-www-form-urlencoded";
             var queryString = string.Join("&", (string[])_theQueryData.ToArray(typeof(string)));
-            _theRequest.ContentLength = queryString.Length;
+            _theRequest.ContentLength = Encoding.UTF8.GetByteCount(queryString);
             var writeStream = new StreamWriter(_theRequest.GetRequestStream());
             writeStream.Write(queryString);
             writeStream.Close();
@@ -43,8 +44,11 @@ namespace Hobbyist_Core
             _theResponse = (HttpWebResponse)_theRequest.GetResponse();
             if (_theResponse != null)
             {
-                var responseStream = new StreamReader(_theResponse.GetResponseStream());
-                return responseStream.ReadToEnd();
+                using (_theResponse)
+                using (var responseStream = new StreamReader(_theResponse.GetResponseStream()))
+                {
+                    return responseStream.ReadToEnd();
+                }
             }
             return "";
         }
