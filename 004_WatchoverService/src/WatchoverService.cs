@@ -69,10 +69,12 @@ namespace Watchover_Service
                     LogHelper.LogMessage("Stopping Watchover Service from power event");
                     WebServer.Instance.StopServer();
                     break;
+                case PowerBroadcastStatus.QuerySuspendFailed:
                 case PowerBroadcastStatus.ResumeSuspend:
                 case PowerBroadcastStatus.ResumeCritical:
                     LogHelper.LogMessage("Starting Watchover Service from power event");
-                    // Both kinds of resume restart the server, using the deferred start.
+                    // A denied suspend and both kinds of resume restart the server, using the
+                    // deferred start.
                     WebServer.Instance.StartServerDeferred();
                     break;
                 default:
