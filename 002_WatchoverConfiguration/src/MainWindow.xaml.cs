@@ -486,7 +486,7 @@ namespace Watchover_Configuration
                     Application.Current.Shutdown();
                     return;
                 }
-            if (ApplicationSettings.Instance.NetworkPort < 54430) {
+            if (ApplicationSettings.Instance.NetworkPort <= 54430) {
               ApplicationSettings.Instance.NetworkPort++;
             } else {
               ApplicationSettings.Instance.NetworkPort = 54330;
