@@ -237,7 +237,7 @@ namespace Hobbyist_Core
                 {
                     using (var svc = new ManagementObject(new ManagementPath(string.Format("Win32_Service.Name='{0}'", EscapeWqlValue(service.ServiceName)))))
                     {
-                        int ret = (int)svc.InvokeMethod("ChangeStartMode", new object[] { "Automatic" });
+                        svc.InvokeMethod("ChangeStartMode", new object[] { "Automatic" });
                     }
                 }
             }
