@@ -261,7 +261,7 @@ namespace Watchover_Configuration
             {
                 try
                 {
-                    var updateCheck = Process.Start(PathHelper.LogPath);
+                    Process.Start(PathHelper.LogPath);
                 }
                 catch { }
             }
@@ -363,20 +363,20 @@ namespace Watchover_Configuration
 
         private void NetworkPortButtonClick(object sender, RoutedEventArgs e)
         {
-            var p = new NetworkPortDialog();
+            var p = new NetworkPortDialog
             {
-                p.Owner = this;
-            }
+                Owner = this
+            };
             p.ShowDialog();
             LoadSettings();
         }
 
         private void PasswordButtonClick(object sender, RoutedEventArgs e)
         {
-            var p = new PasswordDialog(PasswordDialog.DialogType.SetPassword);
+            var p = new PasswordDialog(PasswordDialog.DialogType.SetPassword)
             {
-                p.Owner = this;
-            }
+                Owner = this
+            };
             p.ShowDialog();
             LoadSettings();
         }
@@ -489,7 +489,7 @@ namespace Watchover_Configuration
             if (ApplicationSettings.Instance.NetworkPort <= 54430) {
               ApplicationSettings.Instance.NetworkPort++;
             } else {
-              ApplicationSettings.Instance.NetworkPort = 54330;
+              ApplicationSettings.Instance.NetworkPort = ApplicationSettings.DefaultNetworkPort;
             }
             LoadSettings();
             _serviceProblemTicked = false;
